@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class TileEffectEnergy : TileEffect
+{
+    public int energyChangeAmount;
+    public ParticleSystem particleSystem;
+    public Transform effectIcon;    
+    public AudioSource sfx;
+    public bool deactivatesAfterUse;
+
+    /// <summary>
+    /// Adds energyChangeAmount, where a negative value drains. It acts only while active and the
+    /// robot is alive, and the setter clamps the result.
+    /// </summary>
+    public override void Use()
+    {
+        if (active && TileManager.playerController.isDead == false)
+        {
+            TileManager.playerController.EnergyPoints += energyChangeAmount;
+
+            if(particleSystem != null)
+            {
+                particleSystem.Play();
+
+                // The sound plays only when a particle system is also assigned.
+                if(sfx != null)
+                {
+                    sfx.Play();
+                }
+            }
+
+            if (deactivatesAfterUse)
+            {
+                Deactivate();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Without effectIcon the effect stays active.
+    /// </summary>
+    public override void Deactivate()
+    { 
+        if(effectIcon != null)
+        {
+            effectIcon.gameObject.SetActive(false);
+            active = false;
+        }       
+    }
+}

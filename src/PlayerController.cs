@@ -28,9 +28,8 @@ public class PlayerController : MonoBehaviour
                 audioPlayer.SetLowPassFilter(energyPoints, maxEnergyPoints);
             }
 
-            // This fires on every write that leaves energy below 1, not only the first, so each
-            // such write calls Die and plays the sound again.
-            if (energyPoints < 1)
+            // The first write that leaves energy below 1 kills the robot; later ones don't again.
+            if (energyPoints < 1 && !isDead)
             {
                 Die();
                 TileManager.gameController.sfxController.dieSound.Play();          

@@ -21,12 +21,11 @@ public class TileEffectEnergy : TileEffect
             if(particleSystem != null)
             {
                 particleSystem.Play();
+            }
 
-                // The sound plays only when a particle system is also assigned.
-                if(sfx != null)
-                {
-                    sfx.Play();
-                }
+            if(sfx != null)
+            {
+                sfx.Play();
             }
 
             if (deactivatesAfterUse)
@@ -37,14 +36,14 @@ public class TileEffectEnergy : TileEffect
     }
 
     /// <summary>
-    /// Without effectIcon the effect stays active.
+    /// Ends inactive, hiding effectIcon where there is one.
     /// </summary>
     public override void Deactivate()
     { 
         if(effectIcon != null)
         {
             effectIcon.gameObject.SetActive(false);
-            active = false;
         }       
+        active = false;
     }
 }

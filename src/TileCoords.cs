@@ -23,8 +23,8 @@ public struct TileCoords
     /// Tile y returns to world z at height 0.
     /// </summary>
     public static implicit operator Vector3(TileCoords v) => new Vector3(v.x, 0, v.y);
-    public static explicit operator TileCoords(Vector3 v) => new TileCoords((int) v.x, (int) v.z);
-    public static explicit operator TileCoords(Vector2Int v) => new TileCoords(v.x, v.y);
+    public static implicit operator TileCoords(Vector3 v) => new TileCoords((int) v.x, (int) v.z);
+    public static implicit operator TileCoords(Vector2Int v) => new TileCoords(v.x, v.y);
 
     public override string ToString() => $"{x},{y}";
 

@@ -22,7 +22,7 @@ namespace Pathfinding
         /// Calls back with the cells from start to end at y 0, or with error where no walkable way
         /// reaches end.
         /// </summary>
-        public Path StartPath(Vector3 start, Vector3 end, OnPathDelegate callback)
+        public void StartPath(Vector3 start, Vector3 end, OnPathDelegate callback)
         {
             Vector2Int from = new Vector2Int((int)Mathf.Round(start.x), (int)Mathf.Round(start.z));
             Vector2Int to = new Vector2Int((int)Mathf.Round(end.x), (int)Mathf.Round(end.z));
@@ -56,7 +56,6 @@ namespace Pathfinding
                 }
             }
             callback(path);
-            return path;
         }
     }
 }

@@ -76,7 +76,6 @@ public class GameTests
         Tile(2, 3).OnMouseEnter();
         Input.axes["Vertical"] = 1;
         Tile(3, 2).OnMouseEnter();
-        Input.axes.Clear();
         Assert.Equal(new Vector2Int(2, 2), new Vector2Int(indicator.x, indicator.y));
     }
 

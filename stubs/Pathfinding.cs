@@ -24,8 +24,7 @@ namespace Pathfinding
         /// </summary>
         public void StartPath(Vector3 start, Vector3 end, OnPathDelegate callback)
         {
-            Vector2Int from = new Vector2Int((int)Mathf.Round(start.x), (int)Mathf.Round(start.z));
-            Vector2Int to = new Vector2Int((int)Mathf.Round(end.x), (int)Mathf.Round(end.z));
+            Vector2Int from = Cell(start), to = Cell(end);
             Dictionary<Vector2Int, Vector2Int> cameFrom = new Dictionary<Vector2Int, Vector2Int> { [from] = from };
             Queue<Vector2Int> open = new Queue<Vector2Int>();
             open.Enqueue(from);
@@ -57,5 +56,7 @@ namespace Pathfinding
             }
             callback(path);
         }
+
+        static Vector2Int Cell(Vector3 position) => new Vector2Int((int)Mathf.Round(position.x), (int)Mathf.Round(position.z));
     }
 }

@@ -92,7 +92,7 @@ public static class Scenes
             batterySlider = Add("BatterySlider", new Slider()),
             energyPointsSlider = Add("EnergyPointsSlider", new Slider()),
             energyPointsText = Add("EnergyPointsText", new TextMeshProUGUI()),
-            lerpCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.75f, 1)),
+            lerpCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)),
         });
         robot.AddComponent(new PlayerMove { tileIndicator = indicator, model = model });
         robot.AddComponent(new Seeker());

@@ -186,5 +186,7 @@ public class PlayerController : MonoBehaviour
             time += Time.deltaTime;
             yield return null;
         }
+        energyPointsSlider.value = newLevel;
+        batterySlider.value = newLevel;
     }
 }

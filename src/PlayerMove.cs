@@ -20,7 +20,7 @@ public class PlayerMove : MonoBehaviour
     int currentWaypoint = 0;
     /// <summary>
     /// Set by OnPathComplete. MoveToTarget waits while it is null and clears it after each finished
-    /// move.
+    /// or failed move.
     /// </summary>
     public Path path;
 
@@ -53,13 +53,14 @@ public class PlayerMove : MonoBehaviour
     }
 
     /// <summary>
-    /// Seeker callback. An errored path leaves path and currentWaypoint unchanged.
+    /// Seeker callback. An errored path is kept too, so that MoveToTarget ends the move.
     /// </summary>
     public void OnPathComplete(Path p)
     {
         if (p.error)
         {
             Debug.Log("Path error : " + p.error.ToString());
+            path = p;
         }
         else
         {
@@ -132,6 +133,14 @@ public class PlayerMove : MonoBehaviour
                 while (path == null)
                 {
                     yield return null;
+                }
+
+                // No way leads there: the robot stays, its energy spent, and the move ends.
+                if (path.error)
+                {
+                    path = null;
+                    TileManager.uiController.ShowHideInteractPanel(TileManager.Tiles[transform.position].interactableObject != null);
+                    yield break;
                 }
 
                 animator.SetBool("Walking", true);

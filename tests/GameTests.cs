@@ -1,3 +1,4 @@
+using Pathfinding;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -94,11 +95,17 @@ public class GameTests
     }
 
     [Fact]
-    public void Walk_RefusedOntoOwnTileAndAtZeroEnergy()
+    public void Walk_RefusedOntoOwnTileUnreachableTileAndAtZeroEnergy()
     {
         Level();
         MoveTo(2, 2);
         Assert.Equal(20, Player.EnergyPoints);
+        MoveTo(3, 2);
+        Seeker.walkableCells.Remove(new Vector2Int(0, 0));
+        MoveTo(0, 0);
+        Assert.True(UI.interactPanel.activeSelf);
+        MoveTo(2, 2);
+        Assert.Equal(new TileCoords(2, 2), RobotTile);
         Player.EnergyPoints = 0;
         MoveTo(3, 2);
         Assert.Equal(new TileCoords(2, 2), RobotTile);

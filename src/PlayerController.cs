@@ -19,7 +19,7 @@ public class PlayerController : MonoBehaviour
             energyPoints = Mathf.Clamp(value, 0, maxEnergyPoints);
 
             // The power level is the energy fraction: 5 of 20 gives 0.25.
-            StartCoroutine(LerpToPowerLevel((float)energyPoints / (float)maxEnergyPoints));
+            StartCoroutine(LerpToPowerLevel((float)energyPoints / maxEnergyPoints));
             StartCoroutine(LerpEnergySliders(energyPoints));
 
             energyPointsText.text = energyPoints.ToString();
@@ -99,12 +99,10 @@ public class PlayerController : MonoBehaviour
         }
         if (Input.GetKeyDown(KeyCode.Equals))
         {
-            float powerLevel = animator.GetFloat("PowerLevel");
             StartCoroutine(LerpToPowerLevel(Mathf.Clamp(animator.GetFloat("PowerLevel") + 0.5f, 0, 1)));
         }
         if (Input.GetKeyDown(KeyCode.Minus))
         {
-            float powerLevel = animator.GetFloat("PowerLevel");
             StartCoroutine(LerpToPowerLevel(Mathf.Clamp(animator.GetFloat("PowerLevel") - 0.5f, 0, 1)));
         }
 

@@ -123,7 +123,6 @@ public class PlayerMove : MonoBehaviour
                 // Energy is spent before the path is ready. With 20 the move starts at 19.
                 playerController.EnergyPoints--;
 
-                Vector3 startPosition = new Vector3(Mathf.Round(transform.position.x), Mathf.Round(transform.position.y), Mathf.Round(transform.position.z));
                 Vector3 endPosition = target.position;
 
                 TileManager.uiController.ShowHideInteractPanel(false);

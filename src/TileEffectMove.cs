@@ -20,7 +20,6 @@ public class TileEffectMove : TileEffect
         TileManager.gameController.moveLocked = true;
 
         PlayerController player = TileManager.playerController;
-        Vector3 startPos = player.transform.position;
         Vector3 endPos = tileToMoveTo.transform.position;
 
         TileManager.uiController.ShowHideInteractPanel(false);

@@ -174,11 +174,11 @@ public class PlayerController : MonoBehaviour
         float time = 0;
         float lerpTime = 0.25f;
 
-        float initialPowerLevel = energyPointsSlider.value;
+        float initialEnergy = energyPointsSlider.value;
 
         while (time < lerpTime)
         {
-            float newVal = Mathf.Lerp(initialPowerLevel, newLevel, lerpCurve.Evaluate(time / lerpTime));
+            float newVal = Mathf.Lerp(initialEnergy, newLevel, lerpCurve.Evaluate(time / lerpTime));
             energyPointsSlider.value = newVal;
             batterySlider.value = newVal;
             time += Time.deltaTime;

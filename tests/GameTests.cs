@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of the game, played through the level that play/ builds (R at 2,2; see the README's map).
+/// What the game does, played through the level that play/ builds (R at 2,2; see the README's map).
 /// </summary>
 public class GameTests
 {
